@@ -235,8 +235,9 @@ public class DM_page : MonoBehaviour
 	public void ClearForegrounds ()
 	{
 		Dbg ("clearing all foregrounds","ClearForegrounds");
-		// Only the list is cleared; the foreground objects and the fore entries are kept.
-		foregroundObject.Clear ();
+		// Every layer is removed as RemoveForeground removes one, so both lists stay in step.
+		for (int i = foregroundObject.Count - 1; i >= 0; i--)
+			RemoveForeground (i);
 	}
 	public void RemoveForeground (int id)
 	{		
@@ -321,9 +322,8 @@ public class DM_page : MonoBehaviour
 	{
 		int i = 0;
 		foreach (imgProps iss in fore) {
-			// The argument is ignored; every layer's actif flag is inverted on each call, not set
-			// to a single value.
-			fore[i].actif = !fore[i].actif;
+			// Every layer's actif flag is set to c, showing or hiding them all.
+			fore[i].actif = c;
 			iss.aObject.SetActiveRecursively (fore[i].actif);
 			i++;
 		}

@@ -402,14 +402,13 @@ public class DM_object : MonoBehaviour
     public virtual void  SetInteractiveAudio ( int i  ){
         if ((intrLoop.Count > 0)){
             player.Stop();
-            // Chooses by audiomode_m, the main audio mode, not audiomode_i.
-            if ((audiomode_m == 1)){
+            if ((audiomode_i == 1)){
                 player.clip = oneclip_i;
                 CheckInterLoop(0);
                 player.volume = (audioVol_i * 0.01f);
             }
             else {
-                if ((audiomode_m == 2)){
+                if ((audiomode_i == 2)){
                     player.clip = intrLoop[i].sound;
                     CheckInterLoop(i);
                     player.volume = (intrLoop[i].Volume * 0.01f);
@@ -476,6 +475,10 @@ public class DM_object : MonoBehaviour
                 }
                 if (!autoTrigger){                    StartCoroutine(SetInteractive());                }            }
         }
+    }
+
+    public virtual void  Raycasted (){
+        RegisterMouseClick();
     }
 
     public virtual void  ReceiveTriggered ( string w  ){
@@ -647,7 +650,7 @@ public class DM_object : MonoBehaviour
     public virtual void  StartMain (){
         resetTime = Time.time * fps;
         playedTimes = 0;
-        // Does not set animID, so AddFrame_main draws from whatever sequence animID already names.
+        playInfo.animID = 0;
         playInfo.frameNums = mainLoop[0].frames.Length;
         PlayMethod = AddFrame_main;
         playInfo.doAnimate = true;
@@ -657,6 +660,7 @@ public class DM_object : MonoBehaviour
     public virtual void  StartMain ( int id  ){
         resetTime = Time.time * fps;
         playedTimes = 0;
+        playInfo.animID = id;
         playInfo.frameNums = mainLoop[id].frames.Length;
         PlayMethod = AddFrame_main;
         playInfo.doAnimate = true;

@@ -14,7 +14,7 @@ public class DM_simpleUVanim : MonoBehaviour
     public float uvAnimSpeed = (float)(0.33F);
     public float uvOffset = 0;
     public Material backObMat = null;
-    public Boo.Lang.ICallable animateUV;
+    public AnimationCallback animateUV;
     public float uvScale = (float)(1);
 
     public DM_simpleUVanim()
@@ -42,32 +42,32 @@ public class DM_simpleUVanim : MonoBehaviour
             switch (this.uvAnimIndex)
             {
             case 0:
-                this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.AnimateU);
+                this.animateUV = new AnimationCallback(this.AnimateU);
                 break;
             case 1:
-                this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.AnimateV);
+                this.animateUV = new AnimationCallback(this.AnimateV);
                 break;
             case 2:
-                this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.AnimateUVa);
+                this.animateUV = new AnimationCallback(this.AnimateUVa);
                 break;
             case 3:
-                this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.AnimateUVs);
+                this.animateUV = new AnimationCallback(this.AnimateUVs);
                 break;
             case 4:
-                this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.AnimateZ);
+                this.animateUV = new AnimationCallback(this.AnimateZ);
                 break;
             default:
-                this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.DoNothing);
+                this.animateUV = new AnimationCallback(this.DoNothing);
                 break;
             }
             this.SetMat();
         }
-        else this.animateUV = (Boo.Lang.ICallable)new AnimationCallback(this.DoNothing);
+        else this.animateUV = new AnimationCallback(this.DoNothing);
     }
 
     public virtual void Update()
     {
-        if ((this.anim_options_index == 1 && this.doAnimate)) this.animateUV.Call(new object[0]);
+        if ((this.anim_options_index == 1 && this.doAnimate)) this.animateUV();
     }
 
     public virtual void DoNothing()

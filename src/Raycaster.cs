@@ -11,7 +11,7 @@ public class Raycaster : MonoBehaviour
 
 	public int mode;
 
-	public Boo.Lang.ICallable UseMethod;
+	public AnimationCallback UseMethod;
 
 	public Raycaster()
 	{
@@ -52,7 +52,7 @@ public class Raycaster : MonoBehaviour
 
 	public virtual void Update()
 	{
-		this.UseMethod.Call(new object[] { });
+		this.UseMethod();
 	}
 
 	public virtual void uBoth()
@@ -73,7 +73,7 @@ public class Raycaster : MonoBehaviour
 				ray = this.camera.ScreenPointToRay(Input.GetTouch(i).position);
 				if (Physics.Raycast(ray,out r))
 				{
-					r.transform.gameObject.SendMessage("Raycasted");
+					r.transform.gameObject.SendMessageUpwards("Raycasted");
 				}
 			}
 		}
@@ -103,7 +103,7 @@ public class Raycaster : MonoBehaviour
 			{
 				if (!gdp.alphaDependant)
 				{
-					hit[0].transform.gameObject.SendMessage("Raycasted");
+					hit[0].transform.gameObject.SendMessageUpwards("Raycasted");
 				}
 				else
 				{
@@ -125,7 +125,7 @@ public class Raycaster : MonoBehaviour
 						}
 						if (!cutOffOnemore[i])
 						{
-							hit[i].transform.gameObject.SendMessage("Raycasted");
+							hit[i].transform.gameObject.SendMessageUpwards("Raycasted");
 						}
 					}
 				}
