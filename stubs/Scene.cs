@@ -54,7 +54,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true;
+		internal bool selfActive = true;
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object")
@@ -71,7 +71,8 @@ namespace UnityEngine
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public Renderer renderer => (Renderer)GetComponent(typeof(Renderer));
-		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeSelf => selfActive;
+		public bool activeInHierarchy => selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public static GameObject FindWithTag(string tag) => PlayerLoop.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
@@ -97,7 +98,7 @@ namespace UnityEngine
 		{
 			List<GameObject> tree = Tree().ToList();
 			List<bool> was = tree.Select(g => g.activeInHierarchy).ToList();
-			tree.ForEach(g => g.activeSelf = state);
+			tree.ForEach(g => g.selfActive = state);
 			for (int i = 0; i < tree.Count; i++)
 				if (!was[i] && tree[i].activeInHierarchy)
 					PlayerLoop.Enable(tree[i]);
@@ -368,7 +369,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject g, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject c = new GameObject(g.name) { tag = g.tag, activeSelf = g.activeSelf };
+			GameObject c = new GameObject(g.name) { tag = g.tag, selfActive = g.selfActive };
 			c.transform.parent = parent;
 			c.transform.position = g.transform.position;
 			c.transform.localScale = g.transform.localScale;

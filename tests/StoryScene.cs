@@ -59,6 +59,7 @@ public abstract class StoryScene
 		pm.pTransition = 1;
 		pm.playFromStart = true;
 		pm.loLevel = "the_end";
+		pm.pages = pages;
 		pm.dm_audion = Get<DM_audion>(story);
 		pm.aLanguage.Add(Narration("en", 80, 60, 40));
 		pm.aLanguage.Add(Narration("de", 70, 50, 30));
