@@ -36,7 +36,8 @@ public static class Program
 		Console.WriteLine("level loaded: " + Application.loadedLevelName);
 	}
 
-	static GameObject Make(string name, GameObject parent, bool active, params Type[] components)
+	// An object as a scene holds it: its components added while it is inactive, then shown if active.
+	public static GameObject Make(string name, GameObject parent, bool active, params Type[] components)
 	{
 		GameObject g = new GameObject(name);
 		g.SetActiveRecursively(false);

@@ -351,17 +351,16 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(original, null, map);
 			copy.name = original.name + "(Clone)";
-			foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Behaviour))
+			foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
 			{
-				((Behaviour)pair.Value).enabled = ((Behaviour)pair.Key).enabled;
+				if (pair.Key is Behaviour b)
+					((Behaviour)pair.Value).enabled = b.enabled;
 				bool engine = pair.Key.GetType().Assembly == typeof(Object).Assembly;
-				for (Type t = pair.Key.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour); t = t.BaseType)
+				for (Type t = pair.Key.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (engine || Serialized(f))
+						if (engine ? !f.IsNotSerialized : Serialized(f))
 							f.SetValue(pair.Value, Clone(f.GetValue(pair.Key), map));
 			}
-			foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Renderer))
-				((Renderer)pair.Value).sharedMaterial = ((Renderer)pair.Key).sharedMaterial;
 			foreach (GameObject g in copy.Tree().Where(g => g.activeInHierarchy).ToList())
 				PlayerLoop.Enable(g);
 			return copy;

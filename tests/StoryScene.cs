@@ -13,17 +13,7 @@ public abstract class StoryScene
 
 	protected StoryScene() => PlayerLoop.Reset();
 
-	protected static GameObject Make(string name, GameObject parent, bool active, params Type[] components)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActiveRecursively(false);
-		g.transform.parent = parent?.transform;
-		foreach (Type t in components)
-			g.AddComponent(t);
-		if (active)
-			g.SetActiveRecursively(true);
-		return g;
-	}
+	protected static GameObject Make(string name, GameObject parent, bool active, params Type[] components) => Program.Make(name, parent, active, components);
 
 	protected static T Get<T>(GameObject g) where T : Component => (T)g.GetComponent(typeof(T));
 
