@@ -9,7 +9,7 @@ using UnityScript.Lang;
 public class DM_object : MonoBehaviour
 {
     public bool clickableAfterShow = true;
-    bool debug;
+    public bool debug;
     public int object_ID;
     public string object_name = string.Empty;
     float resetTime;

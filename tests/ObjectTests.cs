@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -179,8 +178,7 @@ public class ObjectTests : StoryScene
 		walk.trigVal = value;
 		walk.trigObj = receiver;
 		walk.onFrame = 1;
-		// Debug Log logs through Dbg, which speaks only with the object's debug switch on.
-		typeof(DM_object).GetField("debug", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(obj, true);
+		obj.debug = true;
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
