@@ -43,10 +43,9 @@ public class DM_menu:MonoBehaviour {
 	}
 	
 	public virtual void ClearSpecificStory (int id) {
-		// The selection moves back one place unless the removed story is the first one. An id out
-		// of range throws in RemoveAt after the selection has already changed.
-		if (id != 0) selectedEdit--;
-		else selectedEdit = 0;
+		// The selection stays on the same story; when that story is removed it moves back one place
+		// unless it was the first one. An id out of range throws in RemoveAt.
+		if (id <= selectedEdit && selectedEdit > 0) selectedEdit--;
 		stories.RemoveAt(id);
 	}
 	

@@ -82,7 +82,7 @@ public class DM_object : MonoBehaviour
     public MeshRenderer objMesh;
     public bool hideOnStart;
     public hider hideObject;
-    public int chkd;
+    public int chkd = -1;
     public DM_object (){
         // Main playback is the default frame handler, so AddFrame has a target even before any
         // Start method runs.
@@ -290,7 +290,7 @@ public class DM_object : MonoBehaviour
                 animationPlaying = "main";
             }
             else {
-                intObject.renderer.sharedMaterial.mainTexture = intrLoop[0].frames[i];
+                intObject.renderer.sharedMaterial.mainTexture = intrLoop[id].frames[i];
                 animationPlaying = "interactive";
             }
         }
@@ -465,15 +465,14 @@ public class DM_object : MonoBehaviour
 
     public virtual void  RegisterMouseClick (){
         if ((interactOnClick && !clicked)){
-            clicked = true;
             // With useTriger on, a trigger-on-click object that has not yet triggered ignores the
-            // click but keeps clicked set, so later clicks are ignored too.
-            if (!useTriger){                StartCoroutine(SetInteractive());                }                else {                if ((((triggerOnClick) 
+            // click; clicked is set only when the interactive sequence starts.
+            if (!useTriger){                clicked = true;                StartCoroutine(SetInteractive());                }                else {                if ((((triggerOnClick) 
                                     && (!(triggerPlayed))) 
                                 && (!(autoTrigger)))){
                     return;
                 }
-                if (!autoTrigger){                    StartCoroutine(SetInteractive());                }            }
+                if (!autoTrigger){                    clicked = true;                    StartCoroutine(SetInteractive());                }            }
         }
     }
 

@@ -53,9 +53,7 @@ public class DM_planeProportion : MonoBehaviour
         float objectNearPlaneDistanceFromCamera = (float)((float)(this.cam.nearClipPlane + 0.010F) + this.distance);
         this.realPos = (Vector3)this.cam.transform.position + this.cam.transform.forward * objectNearPlaneDistanceFromCamera;
         float r;
-        Vector3 pos = this.transform.position;
-        pos.z = this.realPos.z;
-        this.transform.position = pos;
+        this.transform.position = this.realPos;
         // Height of the view at that depth is 2·tan(fov/2)·d; with fov 60 and d 1.31 this is about
         // 1.51.
         r = (float)Mathf.Tan((float)this.cam.fieldOfView * 0.0174532924F * 0.5F) * objectNearPlaneDistanceFromCamera * 2;

@@ -95,9 +95,13 @@ public class Raycaster : MonoBehaviour
 		bool[] cutOffOnemore = new bool[hit.Length];
 		if (hit.Length > 0)
 		{
-			// Only the first hit's parent decides how all hits are treated; a hit with no parent
-			// makes the lookup fail.
+			// Only the first hit's parent, or the hit itself when it has none, decides how all hits
+			// are treated.
 			Transform p = hit[0].transform.parent;
+			if (p == null)
+			{
+				p = hit[0].transform;
+			}
 			DM_object gdp = p.GetComponent("DM_object") as DM_object;
 			if (gdp)
 			{

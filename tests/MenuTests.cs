@@ -15,6 +15,15 @@ public class MenuTests : StoryScene
 		menu.ClearSpecificStory(1);
 		Assert.Equal("Story_1", menu.stories.Single().name);
 		Assert.Equal(0, menu.selectedEdit);
+		menu.AddNewStory();
+		menu.AddNewStory();
+		menu.AddNewStory();
+		menu.selectedEdit = 0;
+		menu.ClearSpecificStory(1);
+		Assert.Equal(0, menu.selectedEdit);
+		menu.selectedEdit = 2;
+		menu.ClearSpecificStory(0);
+		Assert.Equal("Story_4", menu.stories[menu.selectedEdit].name);
 		menu.ClearAllStories();
 		Assert.Empty(menu.stories);
 		menu.AddNewLanguage();

@@ -4,12 +4,14 @@ using Xunit;
 
 public class ObjectTests : StoryScene
 {
-	// An object whose face (its intObject) is a 1 x 1 quad at x, playing "walk" at 4 frames a second.
-	static DM_object BuildObject(string name, float x)
+	// An object whose face (its intObject, or the object itself with ownFace) is a 1 x 1 quad at x,
+	// playing "walk" at 4 frames a second.
+	static DM_object BuildObject(string name, float x, bool ownFace = false)
 	{
 		GameObject o = Make(name, null, true, typeof(DM_object));
 		DM_object obj = Get<DM_object>(o);
-		obj.intObject = Make("face", o, true, typeof(MeshRenderer));
+		obj.intObject = ownFace ? o : Make("face", o, true);
+		obj.intObject.AddComponent(typeof(MeshRenderer));
 		obj.intObject.renderer.sharedMaterial = new Material("Unlit/Transparent");
 		obj.intObject.transform.position = new Vector3(x, 0, 0);
 		obj.intObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
@@ -132,16 +134,31 @@ public class ObjectTests : StoryScene
 	public void AClickOnTheObjectPlaysItsInteractiveSequenceOnceThenMainAgain(int mode)
 	{
 		BuildCamera(mode);
-		DM_object obj = BuildObject("hero", 0);
+		DM_object obj = BuildObject("hero", 0), owl = BuildObject("owl", 3, true);
+		void Tap(float x)
+		{
+			if (mode == 0)
+				PlayerLoop.Click(x, 300);
+			else
+				PlayerLoop.Touch(x, 300);
+			PlayerLoop.Frame(dt);
+		}
 		Run(0.25f);
-		if (mode == 0)
-			PlayerLoop.Click(400, 300);
-		else
-			PlayerLoop.Touch(400, 300);
-		PlayerLoop.Frame(dt);
+		Tap(400);
 		Assert.Equal("interactive", obj.animationPlaying);
 		Run(0.75f);
 		Assert.Equal("main", obj.animationPlaying);
+		// A root object, its own face, takes the click too.
+		Tap(556);
+		Assert.Equal("interactive", owl.animationPlaying);
+		// A click before the trigger has played is ignored and leaves the next click free.
+		Run(0.5f);
+		obj.useTriger = obj.triggerOnClick = true;
+		Tap(400);
+		Assert.Equal("main", obj.animationPlaying);
+		obj.triggerPlayed = true;
+		Tap(400);
+		Assert.Equal("interactive", obj.animationPlaying);
 	}
 
 	[Fact]

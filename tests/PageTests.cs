@@ -45,6 +45,9 @@ public class PageTests : StoryScene
 		dp.ResetDepthSize();
 		Assert.Equal(1, dp.backPlane.distance);
 		Assert.Equal(-10 + d, back.transform.position.z, 4);
+		Camera.main.transform.position = new Vector3(1, 2, -10);
+		Run(dt);
+		Assert.Equal((1f, 2f), (back.transform.position.x, back.transform.position.y));
 
 		dp.backObMat = mat;
 		dp.flipX = true;
