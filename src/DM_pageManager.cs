@@ -21,44 +21,44 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public int fovSize = 60;
     public int cPosZ = -13;
     public string pageName = "page";
-    private string[] on_endout = (string[])(new string[] { "goTo menu", "goTo first page", "specific story", "next story" });
+    private string[] on_endout = new string[] { "goTo menu", "goTo first page", "specific story", "next story" };
     public int on_endout_index = 0;
     public string loLevel = null;
     public bool useTitles = false;
     public bool unityNavGUI = true;
     public bool allowManual = true;
     public bool playFromStart = false;
-    public float GUIposY = (float)(100);
+    public float GUIposY = 100;
     public bool showCamopt = false;
     public bool showScenes = false;
     public bool showReads = false;
     public bool showRules = false;
     public bool createObjects = true;
-    public int curEditScene = (int)(0);
-    public int exEditScene = (int)(0);
+    public int curEditScene = 0;
+    public int exEditScene = 0;
     public System.Collections.Generic.List<audioLang> aLanguage = null;
     public UnityEngine.AudioClip backAudio = null;
-    public int backAudioLevel = (int)(90);
+    public int backAudioLevel = 90;
     public bool backLoop = true;
     public DM_audion dm_audion = null;
-    public sb_settings sbSet = (sb_settings)(new sb_settings());
+    public sb_settings sbSet = new sb_settings();
     /// <summary>
     /// Index into language used for subtitles; the preview and copy helpers read language[defLang]
     /// without a range check.
     /// </summary>
-    public int defLang = (int)(0);
+    public int defLang = 0;
     /// <summary>
     /// Index into aLanguage used for narration; it keeps its value when the saved name is not
     /// found.
     /// </summary>
-    public int defAudi = (int)(0);
+    public int defAudi = 0;
     public System.Collections.Generic.List<LanguageFile> language = null;
     public bool masterMusic = false;
     public bool changing_page = true;
     public bool liveEdit = false;
     public UnityEngine.GUISkin skins = null;
-    public string[] pageTransition = (string[])(new string[] { "none", "fade out" });
-    public int pTransition = (int)(0);
+    public string[] pageTransition = new string[] { "none", "fade out" };
+    public int pTransition = 0;
     public float pTransSpeed = 0.5F;
     public overlaus over = null;
     public bool audioFade = true;
@@ -80,18 +80,18 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     {
         this.SetOverlays();
         this.SetTitleAndAudios();
-        this.cam = (UnityEngine.GameObject)UnityEngine.GameObject.FindWithTag("MainCamera");
+        this.cam = UnityEngine.GameObject.FindWithTag("MainCamera");
         this.camc = (UnityEngine.Camera)this.cam.GetComponent(typeof(UnityEngine.Camera));
-        this.exEditScene = (int)this.curEditScene;
-        if (this.playFromStart) this.ChangeEditPage((int)0);
+        this.exEditScene = this.curEditScene;
+        if (this.playFromStart) this.ChangeEditPage(0);
     }
 
     public virtual void SetTitleAndAudios()
     {
-        bool hasAudio = (bool)UnityEngine.PlayerPrefs.HasKey("audioLanguage");
-        bool hasSub = (bool)UnityEngine.PlayerPrefs.HasKey("subtitleLanguage");
-        if (hasAudio) this.SetAudioFromPrefs((string)UnityEngine.PlayerPrefs.GetString("audioLanguage")); else this.DebugLog("audio language prefs not found, using default ones", "SetAudioFromPrefs");
-        if (hasSub) this.SetSubtitlesFromPrefs((string)UnityEngine.PlayerPrefs.GetString("subtitleLanguage")); else this.DebugLog("subtitle language prefs not found, using default ones", "SetAudioFromPrefs");
+        bool hasAudio = UnityEngine.PlayerPrefs.HasKey("audioLanguage");
+        bool hasSub = UnityEngine.PlayerPrefs.HasKey("subtitleLanguage");
+        if (hasAudio) this.SetAudioFromPrefs(UnityEngine.PlayerPrefs.GetString("audioLanguage")); else this.DebugLog("audio language prefs not found, using default ones", "SetAudioFromPrefs");
+        if (hasSub) this.SetSubtitlesFromPrefs(UnityEngine.PlayerPrefs.GetString("subtitleLanguage")); else this.DebugLog("subtitle language prefs not found, using default ones", "SetAudioFromPrefs");
     }
 
     /// <summary>
@@ -99,15 +99,15 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void SetAudioFromPrefs(string s)
     {
-        bool found = (bool)false;
-        {int i = (int)0;
+        bool found = false;
+        {int i = 0;
         while (i < this.aLanguage.Count)
         {
             if ((aLanguage[i].name == s))
             {
-                this.defAudi = (int)i;
+                this.defAudi = i;
                 this.DebugLog(Boo.Lang.Runtime.RuntimeServices.op_Addition("found audio language: ", aLanguage[i].name), "SetAudioFromPrefs");
-                found = (bool)true;
+                found = true;
             }
             i++;
         }}
@@ -120,16 +120,16 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void SetSubtitlesFromPrefs(string s)
     {
-        bool found = (bool)false;
-        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("searching language: ", s), " from "), (object)this.language.Count), " languages"));
-        {int i = (int)0;
+        bool found = false;
+        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("searching language: ", s), " from "), this.language.Count), " languages"));
+        {int i = 0;
         while (i < this.language.Count)
         {
             if ((this.language[i].name == s))
             {
-                this.defLang = (int)i;
+                this.defLang = i;
                 this.DebugLog(Boo.Lang.Runtime.RuntimeServices.op_Addition("found subtitle language: ", this.language[i].name), "SetSubtitlesFromPrefs");
-                found = (bool)true;
+                found = true;
             }
             i++;
         }}
@@ -141,16 +141,16 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
         // Reuses an existing overlaus on this object and adds one only when absent, so repeated
         // calls never stack overlays.
         this.over = (overlaus)this.gameObject.GetComponent(typeof(overlaus));
-        if ((!((UnityEngine.Object)this.over))) this.over = (overlaus)this.gameObject.AddComponent(typeof(overlaus));
+        if ((!this.over)) this.over = (overlaus)this.gameObject.AddComponent(typeof(overlaus));
         // The overlay runs only when a transition other than "none" is selected.
-        if ((this.pTransition == 0)) this.over.enabled = (bool)false; else this.over.enabled = (bool)true;
+        if ((this.pTransition == 0)) this.over.enabled = false; else this.over.enabled = true;
     }
 
     public virtual void DirtyEdit()
     {
-        this.camc.orthographic = (bool)this.useOrto;
-        this.camc.orthographicSize = (float)this.ortoSize;
-        this.camc.fieldOfView = (float)this.fovSize;
+        this.camc.orthographic = this.useOrto;
+        this.camc.orthographicSize = this.ortoSize;
+        this.camc.fieldOfView = this.fovSize;
     }
 
     public virtual void SetStoryBook()
@@ -168,14 +168,14 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void CopyToNewPage(int i)
     {
-        UnityEngine.GameObject g = (UnityEngine.GameObject)((UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.page[this.curEditScene]));
-        g.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pageName, "_"), (object)(i + 1));
+        UnityEngine.GameObject g = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.page[this.curEditScene]);
+        g.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.pageName, "_"), i + 1);
         g.transform.parent = this.transform;
         g.tag = "page";
-        this.page.Add((UnityEngine.GameObject)g);
-        DM_page m = (DM_page)((DM_page)g.GetComponent(typeof(DM_page)));
+        this.page.Add(g);
+        DM_page m = (DM_page)g.GetComponent(typeof(DM_page));
         // Throws if the cloned page has no DM_page component.
-        m.index = (int)i;
+        m.index = i;
     }
 
     /// <summary>
@@ -185,8 +185,8 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public virtual void DeletePage(int id)
     {
         this.pages--;
-        UnityEngine.Object.DestroyImmediate((UnityEngine.Object)((UnityEngine.GameObject)this.page[id].gameObject));
-        this.page.RemoveAt((int)id);
+        UnityEngine.Object.DestroyImmediate(this.page[id].gameObject);
+        this.page.RemoveAt(id);
         this.RenameAfterRenumber();
     }
 
@@ -195,10 +195,10 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void MovePageDown(int id)
     {
-        UnityEngine.GameObject gg = (UnityEngine.GameObject)this.page[id - 1];
-        this.page[id - 1] = (UnityEngine.GameObject)this.page[id];
-        this.page[id] = (UnityEngine.GameObject)gg;
-        this.ChangeEditPage((int)(id - 1));
+        UnityEngine.GameObject gg = this.page[id - 1];
+        this.page[id - 1] = this.page[id];
+        this.page[id] = gg;
+        this.ChangeEditPage(id - 1);
         this.RenameAfterRenumber();
     }
 
@@ -207,10 +207,10 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void MovePageUp(int id)
     {
-        UnityEngine.GameObject gg = (UnityEngine.GameObject)this.page[id + 1];
-        this.page[id + 1] = (UnityEngine.GameObject)this.page[id];
-        this.page[id] = (UnityEngine.GameObject)gg;
-        this.ChangeEditPage((int)(id + 1));
+        UnityEngine.GameObject gg = this.page[id + 1];
+        this.page[id + 1] = this.page[id];
+        this.page[id] = gg;
+        this.ChangeEditPage(id + 1);
         this.RenameAfterRenumber();
     }
 
@@ -220,10 +220,10 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void RenameAfterRenumber()
     {
-        {int i = (int)0;
+        {int i = 0;
         while (i < this.page.Count)
         {
-            this.page[i].name = Boo.Lang.Runtime.RuntimeServices.op_Addition("page_", (object)(i + 1));
+            this.page[i].name = Boo.Lang.Runtime.RuntimeServices.op_Addition("page_", i + 1);
             i++;
         }}
     }
@@ -246,33 +246,31 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
 
     public virtual void OnGUI()
     {
-        UnityEngine.GUI.skin = (UnityEngine.GUISkin)this.skins;
+        UnityEngine.GUI.skin = this.skins;
         // While a fading page change runs, GUI alpha is the inverse of the overlay alpha, so
         // buttons fade out as the screen darkens.
         if ((this.changing_page && this.pTransition > 0)) 
         {
-            float op = 1 - this.over.aleph;
             UnityEngine.Color guiColor = UnityEngine.GUI.color;
-            guiColor.a = op;
+            guiColor.a = 1 - this.over.aleph;
             UnityEngine.GUI.color = guiColor;
         }
         else 
         {
-            float op = 1;
             UnityEngine.Color guiColor = UnityEngine.GUI.color;
-            guiColor.a = op;
+            guiColor.a = 1;
             UnityEngine.GUI.color = guiColor;
         }
         if (this.unityNavGUI) 
         {
             // Navigation is ignored while changing_page is true, which blocks double clicks from
             // starting two page changes.
-            if ((UnityEngine.GUI.Button(new UnityEngine.Rect((float)(20), (float)(this.GUIposY), (float)(33), (float)(33)), (string)("<"))) && this.allowManual && !this.changing_page) this.StartCoroutine_Auto(this.ChangePageBackwards());
-            if ((UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width - 53, (float)(this.GUIposY), (float)(33), (float)(33)), (string)(">"))) && this.allowManual && !this.changing_page) this.StartCoroutine_Auto(this.ChangePageForwards());
+            if ((UnityEngine.GUI.Button(new UnityEngine.Rect(20, this.GUIposY, 33, 33), "<")) && this.allowManual && !this.changing_page) this.StartCoroutine_Auto(this.ChangePageBackwards());
+            if ((UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width - 53, this.GUIposY, 33, 33), ">")) && this.allowManual && !this.changing_page) this.StartCoroutine_Auto(this.ChangePageForwards());
         }
         if ((this.additiveButton)) 
         {
-            if ((UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 40, 0, (float)(80), (float)(33)), (string)(this.additiveName))) && !this.changing_page) this.StartCoroutine_Auto(this.ChangeAdditive());
+            if ((UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 40, 0, 80, 33), this.additiveName)) && !this.changing_page) this.StartCoroutine_Auto(this.ChangeAdditive());
         }
         if ((this.useTitles)) this.EditSubtitlesGUIpreview();
         
@@ -285,8 +283,8 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator ChangeAdditive()
     {
         this.over.StartCoroutine_Auto(this.over.AddBlack(1f));
-        yield return (object)new UnityEngine.WaitForSeconds((float)1f);
-        UnityEngine.Application.LoadLevel((string)this.additiveLocation);
+        yield return new UnityEngine.WaitForSeconds(1f);
+        UnityEngine.Application.LoadLevel(this.additiveLocation);
     }
 
     /// <summary>
@@ -295,7 +293,7 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void EditSubtitlesGUIpreview()
     {
-        UnityEngine.GUI.Box(new UnityEngine.Rect((UnityEngine.Rect)this.language[this.defLang].pos[this.exEditScene]), (string)this.language[this.defLang].txt[this.exEditScene]);
+        UnityEngine.GUI.Box(new UnityEngine.Rect(this.language[this.defLang].pos[this.exEditScene]), this.language[this.defLang].txt[this.exEditScene]);
     }
 
     /// <summary>
@@ -303,20 +301,20 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void EditSubtitlesGUIpreviewE(float div)
     {
-        UnityEngine.Rect pos = (UnityEngine.Rect)this.language[this.defLang].pos[this.curEditScene];
-        this.scrSize = new UnityEngine.Vector2((float)(UnityEngine.Screen.width * div), (float)(UnityEngine.Screen.height * div));
-        UnityEngine.GUI.Box(new UnityEngine.Rect((float)0, (float)0, (float)(UnityEngine.Screen.width * div), (float)(UnityEngine.Screen.height * div)), (string)"");
+        UnityEngine.Rect pos = this.language[this.defLang].pos[this.curEditScene];
+        this.scrSize = new UnityEngine.Vector2(UnityEngine.Screen.width * div, UnityEngine.Screen.height * div);
+        UnityEngine.GUI.Box(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width * div, UnityEngine.Screen.height * div), "");
     }
 
     public virtual void MakeAllSubsSameSize(UnityEngine.Rect poz)
     {
-        {int i = (int)0;
+        {int i = 0;
         while (i < this.language.Count)
         {
-            {int j = (int)0;
+            {int j = 0;
             while (j < this.language[i].pos.Length)
             {
-                this.language[i].pos[j] = (UnityEngine.Rect)poz;
+                this.language[i].pos[j] = poz;
                 j++;
             }}
             i++;
@@ -325,10 +323,10 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
 
     public virtual void MakeAllThisSubsSameSize(UnityEngine.Rect poz)
     {
-        {int i = (int)0;
+        {int i = 0;
         while (i < this.language[defLang].pos.Length)
         {
-            this.language[this.defLang].pos[i] = (UnityEngine.Rect)poz;
+            this.language[this.defLang].pos[i] = poz;
             i++;
         }}
     }
@@ -339,13 +337,13 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void LanguageAsLanguages(UnityEngine.Rect poz)
     {
-        {int i = (int)0;
+        {int i = 0;
         while (i < this.language[defLang].pos.Length)
         {
-            {int j = (int)0;
+            {int j = 0;
             while (j < this.language.Count)
             {
-                this.language[j].pos[i] = (UnityEngine.Rect)this.language[this.defLang].pos[i];
+                this.language[j].pos[i] = this.language[this.defLang].pos[i];
                 j++;
             }}
             i++;
@@ -368,10 +366,10 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
             this.OnPageChangingSend();
             // Waits only when a transition is selected, giving the overlay time to go black before
             // the page swap.
-            if ((this.pTransition > 0)) yield return (object)new UnityEngine.WaitForSeconds((float)(this.pTransSpeed * this.transitionWaitTime));
+            if ((this.pTransition > 0)) yield return new UnityEngine.WaitForSeconds(this.pTransSpeed * this.transitionWaitTime);
             // ChangeEditPage only toggles pages and never calls OnPageChangedSend, so
             // changing_page stays true unless something else calls it.
-            this.ChangeEditPage((int)this.curEditScene);
+            this.ChangeEditPage(this.curEditScene);
         }
         else 
         {
@@ -387,8 +385,8 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
         {
             this.curEditScene--;
             this.OnPageChangingSend();
-            if ((this.pTransition > 0)) yield return (object)new UnityEngine.WaitForSeconds((float)(this.pTransSpeed * this.transitionWaitTime));
-            this.ChangeEditPage((int)this.curEditScene);
+            if ((this.pTransition > 0)) yield return new UnityEngine.WaitForSeconds(this.pTransSpeed * this.transitionWaitTime);
+            this.ChangeEditPage(this.curEditScene);
         }
         else this.DebugLog("no more back, this is first page", "ChangePageBackwards");
     }
@@ -399,7 +397,7 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public virtual void ChangeEditPage(int sc)
     {
         this.HideAllPagesEditor();
-        this.OnlinePageEditor((int)sc);
+        this.OnlinePageEditor(sc);
     }
 
     public virtual void HideAllPagesEditor()
@@ -413,20 +411,20 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
             // coerced to GameObject before use.
             if (!(current is UnityEngine.GameObject)) current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
             UnityEngine.GameObject o = (UnityEngine.GameObject)current;
-            o.SetActiveRecursively((bool)false);
-            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)o);
+            o.SetActiveRecursively(false);
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, o);
         }
     }
 
     public virtual void onlineCurrentEditor()
     {
         this.HideAllPagesEditor();
-        this.page[(int)this.curEditScene].SetActiveRecursively((bool)true);
+        this.page[this.curEditScene].SetActiveRecursively(true);
     }
 
     public virtual void OnlinePageEditor(int sc)
     {
-        this.page[(int)sc].SetActiveRecursively((bool)true);
+        this.page[sc].SetActiveRecursively(true);
     }
 
     public virtual void OnlineAllPagesEditor()
@@ -438,8 +436,8 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
             object current = enumerator.Current;
             if (!(current is UnityEngine.GameObject)) current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.GameObject));
             UnityEngine.GameObject o = (UnityEngine.GameObject)current;
-            o.SetActiveRecursively((bool)true);
-            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)o);
+            o.SetActiveRecursively(true);
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, o);
         }
     }
 
@@ -454,17 +452,17 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public virtual void AddNewLanguage()
     {
         this.language.Add(new LanguageFile());
-        int ind = (int)this.language.Count - 1;
+        int ind = this.language.Count - 1;
         this.language[ind] = new LanguageFile();
         // The default name uses the count after adding, so the first language added is
         // "Language1".
-        this.language[ind].name = Boo.Lang.Runtime.RuntimeServices.op_Addition("Language", (object)this.language.Count);
-        this.language[ind].pos = (UnityEngine.Rect[])(new UnityEngine.Rect[(int)this.page.Count]);
-        this.language[ind].txt = (string[])(new string[(int)this.page.Count]);
-        {int i = (int)0;
+        this.language[ind].name = Boo.Lang.Runtime.RuntimeServices.op_Addition("Language", this.language.Count);
+        this.language[ind].pos = new UnityEngine.Rect[this.page.Count];
+        this.language[ind].txt = new string[this.page.Count];
+        {int i = 0;
         while (i < this.language[ind].pos.Length)
         {
-            this.language[ind].pos[i] = (UnityEngine.Rect)(new UnityEngine.Rect((float)(50), (float)(150), (float)(450), (float)(100)));
+            this.language[ind].pos[i] = new UnityEngine.Rect(50, 150, 450, 100);
             i++;
         }}
     }
@@ -477,9 +475,9 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     {
         if ((this.defLang >= i))
         {
-            this.defLang = (int)0;
+            this.defLang = 0;
         }
-        this.language.RemoveAt((int)i);
+        this.language.RemoveAt(i);
     }
 
     /// <summary>
@@ -488,14 +486,14 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void SetLanguageNameFromFile(int i)
     {
-        if ((((UnityEngine.Object)this.language[i].txt_asset)))
+        if ((this.language[i].txt_asset))
         {
-            ConfigReader g = (ConfigReader)(new ConfigReader());
-            this.language[i].name = (string)g.ReadRaw((string)"language", (string)this.language[i].txt_asset.text);
-            {int j = (int)0;
+            ConfigReader g = new ConfigReader();
+            this.language[i].name = g.ReadRaw("language", this.language[i].txt_asset.text);
+            {int j = 0;
             while (j < this.language[i].txt.Length)
             {
-                this.language[i].txt[j] = (string)g.ReadRaw((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("page_", (object)j), (string)this.language[i].txt_asset.text);
+                this.language[i].txt[j] = g.ReadRaw(Boo.Lang.Runtime.RuntimeServices.op_Addition("page_", j), this.language[i].txt_asset.text);
                 j++;
             }}
         }
@@ -509,9 +507,9 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public virtual void OnPageChangingSend()
     {
         this.DebugLog(">  A page has started to change...", "OnPageChangingSend");
-        this.changing_page = (bool)true;
-        if ((this.playAudioRead && ((UnityEngine.Object)this.dm_audion))) this.dm_audion.StartCoroutine_Auto(this.dm_audion.ChangeToChapter((int)this.curEditScene));
-        if ((this.pTransition == 1)) this.over.StartCoroutine_Auto(this.over.AddBlack((float)this.pTransSpeed));
+        this.changing_page = true;
+        if ((this.playAudioRead && this.dm_audion)) this.dm_audion.StartCoroutine_Auto(this.dm_audion.ChangeToChapter(this.curEditScene));
+        if ((this.pTransition == 1)) this.over.StartCoroutine_Auto(this.over.AddBlack(this.pTransSpeed));
     }
 
     /// <summary>
@@ -521,9 +519,9 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     public virtual void OnPageChangedSend()
     {
         this.DebugLog(">  A page has been changed     !!!", "OnPageChangedSend");
-        if ((this.pTransition == 1)) this.over.StartCoroutine_Auto(this.over.RemoveBlack((float)this.pTransSpeed));
-        this.exEditScene = (int)this.curEditScene;
-        this.changing_page = (bool)false;
+        if ((this.pTransition == 1)) this.over.StartCoroutine_Auto(this.over.RemoveBlack(this.pTransSpeed));
+        this.exEditScene = this.curEditScene;
+        this.changing_page = false;
     }
 
     public virtual void OnStoryEndedSend()
@@ -539,14 +537,14 @@ public class DM_pageManager : UnityEngine.MonoBehaviour
     {
         if (!string.IsNullOrEmpty(this.loLevel))
         {
-            this.over.StartCoroutine_Auto(this.over.AddBlack((float)(1f)));
-            yield return (object)new UnityEngine.WaitForSeconds((float)(1f));
-            UnityEngine.Application.LoadLevel((string)this.loLevel);
+            this.over.StartCoroutine_Auto(this.over.AddBlack(1f));
+            yield return new UnityEngine.WaitForSeconds(1f);
+            UnityEngine.Application.LoadLevel(this.loLevel);
         }
     }
 
     public virtual void DebugLog(string s, string f)
     {
-        if (this.debug) UnityEngine.Debug.Log((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("<b><color=yellow><DM_pageManager></color> ", "<color=orange>"), f), "</color> ()</b> > "), s));
+        if (this.debug) UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("<b><color=yellow><DM_pageManager></color> ", "<color=orange>"), f), "</color> ()</b> > "), s));
     }
 }
