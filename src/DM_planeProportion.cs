@@ -8,19 +8,19 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class DM_planeProportion : MonoBehaviour
 {
-    public float distance = (float)(1);
-    public float scalePercent = (float)(100);
-    public float scAdd = (float)(0.5F);
+    public float distance = 1;
+    public float scalePercent = 100;
+    public float scAdd = 0.5F;
     public Camera cam = null;
     public bool keepProportions = true;
-    public bool usingOrto = (bool)(false);
+    public bool usingOrto = false;
     public Vector3 realPos = new Vector3();
-    public Vector3 tempSize = (Vector3)(new Vector3((float)(1), (float)(1), (float)(1)));
+    public Vector3 tempSize = Vector3.one;
 
     public virtual void Start()
     {
-        this.cam = (UnityEngine.Camera)Camera.main;
-        this.usingOrto = (bool)this.cam.orthographic;
+        this.cam = Camera.main;
+        this.usingOrto = this.cam.orthographic;
     }
 
     public virtual void Update()
@@ -30,7 +30,7 @@ public class DM_planeProportion : MonoBehaviour
 
     public virtual void ResetProportionz()
     {
-        this.tempSize = (Vector3)(new Vector3((float)(1), (float)(1), (float)(1)));
+        this.tempSize = Vector3.one;
     }
 
     public virtual void Updater()
@@ -42,32 +42,32 @@ public class DM_planeProportion : MonoBehaviour
         else this.PlaneScreenProportion();
         // The camera mode is read after the sizing step, so a switch of projection takes effect
         // one frame later.
-        this.usingOrto = (bool)this.cam.orthographic;
+        this.usingOrto = this.cam.orthographic;
     }
 
     public virtual void PlaneScreenProportion()
     {
-        if ((this.cam == null)) this.cam = (UnityEngine.Camera)UnityEngine.Camera.main;
+        if ((this.cam == null)) this.cam = UnityEngine.Camera.main;
         // The extra 0.01 keeps the plane just past the near plane so it is not clipped at distance
         // 0.
-        float objectNearPlaneDistanceFromCamera = (float)((float)(this.cam.nearClipPlane + 0.010F) + this.distance);
-        this.realPos = (Vector3)this.cam.transform.position + this.cam.transform.forward * objectNearPlaneDistanceFromCamera;
+        float objectNearPlaneDistanceFromCamera = this.cam.nearClipPlane + 0.010F + this.distance;
+        this.realPos = this.cam.transform.position + this.cam.transform.forward * objectNearPlaneDistanceFromCamera;
         float r;
         this.transform.position = this.realPos;
         // Height of the view at that depth is 2·tan(fov/2)·d; with fov 60 and d 1.31 this is about
         // 1.51.
-        r = (float)Mathf.Tan((float)this.cam.fieldOfView * 0.0174532924F * 0.5F) * objectNearPlaneDistanceFromCamera * 2;
+        r = Mathf.Tan(this.cam.fieldOfView * Mathf.Deg2Rad * 0.5F) * objectNearPlaneDistanceFromCamera * 2;
         if ((this.keepProportions))
         {
             // A plane mesh is 10 units wide at scale 1, so scAdd of 0.1 at 100% fills the view;
             // the Y scale is kept at 1 because the plane lies flat in local X and Z.
-            this.transform.localScale = (Vector3)(new Vector3((float)(this.tempSize.x * (r * this.cam.aspect) * this.scAdd), (float)(1), (float)(this.tempSize.y * (r * this.scAdd))));
+            this.transform.localScale = new Vector3(this.tempSize.x * (r * this.cam.aspect) * this.scAdd, 1, this.tempSize.y * (r * this.scAdd));
         }
-        else this.transform.localScale = (Vector3)(new Vector3((float)(this.tempSize.x * (r * this.scAdd)), (float)(1), (float)(this.tempSize.y * (r * this.scAdd))));
+        else this.transform.localScale = new Vector3(this.tempSize.x * (r * this.scAdd), 1, this.tempSize.y * (r * this.scAdd));
         // scalePercent is limited to 1 to 1000, so scAdd runs from 0.001 to 1; it is applied from
         // the next frame.
-        this.scalePercent = (float)Mathf.Clamp((float)this.scalePercent, (float)(1), (float)(1000));
-        this.scAdd = (float)(this.scalePercent * 0.001F);
+        this.scalePercent = Mathf.Clamp(this.scalePercent, 1, 1000);
+        this.scAdd = this.scalePercent * 0.001F;
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ public class DM_planeProportion : MonoBehaviour
     /// </summary>
     public virtual void OrtoProportion()
     {
-        float objectNearPlaneDistanceFromCamera = (float)((float)(this.cam.nearClipPlane + 0.010F) + this.distance);
-        this.transform.position = (Vector3)(this.cam.transform.position + this.cam.transform.forward * objectNearPlaneDistanceFromCamera);
+        float objectNearPlaneDistanceFromCamera = this.cam.nearClipPlane + 0.010F + this.distance;
+        this.transform.position = this.cam.transform.position + this.cam.transform.forward * objectNearPlaneDistanceFromCamera;
     }
 }

@@ -30,6 +30,8 @@ namespace UnityEngine
 			this.z = z;
 		}
 
+		public static Vector3 one => new Vector3(1, 1, 1);
+
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -99,6 +101,9 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		// Degrees to radians: the float nearest to pi / 180.
+		public const float Deg2Rad = 0.0174532924F;
+
 		public static float Tan(float f) => MathF.Tan(f);
 
 		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
