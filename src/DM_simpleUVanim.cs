@@ -6,16 +6,16 @@ using UnityEngine;
 [System.Serializable]
 public class DM_simpleUVanim : MonoBehaviour
 {
-    public bool doAnimate = (bool)(true);
-    private string[] anim_options = (string[])(new string[] { "None", "UV" });
+    public bool doAnimate = true;
+    private string[] anim_options = new string[] { "None", "UV" };
     public int anim_options_index = 0;
-    public string[] uvAnimPresets = (string[])(new string[] { "U", "V", "UV+", "UV-", "Z" });
+    public string[] uvAnimPresets = new string[] { "U", "V", "UV+", "UV-", "Z" };
     public int uvAnimIndex = 0;
-    public float uvAnimSpeed = (float)(0.33F);
+    public float uvAnimSpeed = 0.33F;
     public float uvOffset = 0;
     public Material backObMat = null;
     public AnimationCallback animateUV;
-    public float uvScale = (float)(1);
+    public float uvScale = 1;
 
     public DM_simpleUVanim()
     {
@@ -78,36 +78,36 @@ public class DM_simpleUVanim : MonoBehaviour
     {
         // U and V accumulate onto the current offset, so the scroll continues from wherever the
         // material was left; the other axis is reset to 0.
-        this.uvOffset = (float)(this.backObMat.mainTextureOffset.x + Time.deltaTime * this.uvAnimSpeed);
-        this.backObMat.mainTextureOffset = (Vector2)(new Vector2((float)(this.uvOffset), (float)(0)));
+        this.uvOffset = this.backObMat.mainTextureOffset.x + Time.deltaTime * this.uvAnimSpeed;
+        this.backObMat.mainTextureOffset = new Vector2(this.uvOffset, 0);
     }
 
     public virtual void AnimateV()
     {
-        this.uvOffset = (float)(this.backObMat.mainTextureOffset.y + Time.deltaTime * this.uvAnimSpeed);
-        this.backObMat.mainTextureOffset = (Vector2)(new Vector2((float)(0), (float)(this.uvOffset)));
+        this.uvOffset = this.backObMat.mainTextureOffset.y + Time.deltaTime * this.uvAnimSpeed;
+        this.backObMat.mainTextureOffset = new Vector2(0, this.uvOffset);
     }
 
     public virtual void AnimateUVa()
     {
         // The diagonal presets derive offset from total time, so they do not depend on frame rate
         // but jump when uvAnimSpeed changes.
-        this.uvOffset = (float)(Time.time * this.uvAnimSpeed);
-        this.backObMat.mainTextureOffset = (Vector2)(new Vector2((float)(this.uvOffset), (float)(this.uvOffset)));
+        this.uvOffset = Time.time * this.uvAnimSpeed;
+        this.backObMat.mainTextureOffset = new Vector2(this.uvOffset, this.uvOffset);
     }
 
     public virtual void AnimateUVs()
     {
-        this.uvOffset = (float)(Time.time * this.uvAnimSpeed);
-        this.backObMat.mainTextureOffset = (Vector2)(new Vector2((float)(this.uvOffset), (float)(-this.uvOffset)));
+        this.uvOffset = Time.time * this.uvAnimSpeed;
+        this.backObMat.mainTextureOffset = new Vector2(this.uvOffset, -this.uvOffset);
     }
 
     public virtual void AnimateZ()
     {
         // Z grows the texture scale without bound, which makes the texture shrink on screen over
         // time.
-        this.uvScale = (float)(this.backObMat.mainTextureScale.x + Time.deltaTime * this.uvAnimSpeed);
-        this.backObMat.mainTextureScale = (Vector2)(new Vector2((float)(this.uvScale), (float)(this.uvScale)));
+        this.uvScale = this.backObMat.mainTextureScale.x + Time.deltaTime * this.uvAnimSpeed;
+        this.backObMat.mainTextureScale = new Vector2(this.uvScale, this.uvScale);
     }
 
     public virtual void SetMat()
@@ -116,9 +116,9 @@ public class DM_simpleUVanim : MonoBehaviour
         // renderer.material gives this object its own copy so other objects are not animated.
         if ((Application.isEditor))
         {
-            this.backObMat = (UnityEngine.Material)this.gameObject.renderer.sharedMaterial;
+            this.backObMat = this.gameObject.renderer.sharedMaterial;
         }
-        else this.backObMat = (UnityEngine.Material)this.gameObject.renderer.material;
+        else this.backObMat = this.gameObject.renderer.material;
     }
 
     public virtual void ResetUVprops()
@@ -131,11 +131,11 @@ public class DM_simpleUVanim : MonoBehaviour
     {
         // An offset of 1 is a whole tile, so it shows the same as 0; scale is set to 1 while
         // keeping the sign of any existing flip.
-        this.backObMat.mainTextureOffset = (Vector2)(new Vector2((float)(1), (float)(1)));
-        float xThing = (float)(1);
-        float yThing = (float)(1);
-        if (!(this.backObMat.mainTextureScale.x >= 0)) xThing = -1F;
-        if (!(this.backObMat.mainTextureScale.y >= 0)) yThing = -1F;
-        this.backObMat.mainTextureScale = (Vector2)(new Vector2((float)(xThing), (float)(yThing)));
+        this.backObMat.mainTextureOffset = new Vector2(1, 1);
+        float xScale = 1;
+        float yScale = 1;
+        if (!(this.backObMat.mainTextureScale.x >= 0)) xScale = -1F;
+        if (!(this.backObMat.mainTextureScale.y >= 0)) yScale = -1F;
+        this.backObMat.mainTextureScale = new Vector2(xScale, yScale);
     }
 }
