@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 [System.SerializableAttribute()]
 [ExecuteInEditMode()]
@@ -138,7 +137,7 @@ public class DM_object : MonoBehaviour
         playedTimes = 0;
         // Depends on SetMainAudio having been called first, since player is used below and
         // mainLoop must hold an entry at animID.
-        playInfo.frameNums = ((IList)mainLoop[playInfo.animID].frames).Count;
+        playInfo.frameNums = mainLoop[playInfo.animID].frames.Length;
         PlayMethod = AddFrame_main;
         playInfo.doAnimate = true;
         player.Play();
@@ -169,10 +168,7 @@ public class DM_object : MonoBehaviour
                 // When playOnce is set, an interactive pass ends without DoNext and stays stopped
                 // on its last frame; a main pass still moves on.
                 if (!playOnce){                    DoNext();                }                else if (!interactive){                    DoNext();                }            }        }    }    public virtual bool  CheckPlayOnces (){        bool check = false;        if (playOnceInter){            check = true;        }        if (playOnceTrigger){            check = true;        }        if (playOnceMain){            check = true;        }        return check;    }    public virtual float  CalculatePercentage ( float act, float max  ){
-        float procent;
-        procent = 0;
-        procent = (((float)(act / max)) * 100);
-        return procent;
+        return act / max * 100;
     }
 
     public virtual void  AddFrame ( int i  ){
@@ -204,8 +200,7 @@ public class DM_object : MonoBehaviour
             // to 5 act.
             if (((sqv.trigOpt > 0) 
                         && (fr == sqv.onFrame))){
-                int trigOption = sqv.trigOpt;
-                switch (trigOption){
+                switch (sqv.trigOpt){
                     case 2:
                     {
                         sqv.trigObj.SendMessage(sqv.trigMsg);
@@ -309,8 +304,7 @@ public class DM_object : MonoBehaviour
 
     public virtual void  DoNext (){
         if (!interactive){
-            int playMode = main_playmode;
-            if (playMode == 0)
+            if (main_playmode == 0)
             {
                 // "Loop 123" mode: steps to the next main sequence, wrapping to 0 after the last.
                 playInfo.animID = SetPlayNext(playInfo.animID);
@@ -319,7 +313,7 @@ public class DM_object : MonoBehaviour
             }
             else
             {
-                if (playMode == 1)
+                if (main_playmode == 1)
                 {
                     playInfo.animID = SetPlayRand();
                     SetMainAudio(playInfo.animID);
@@ -327,7 +321,7 @@ public class DM_object : MonoBehaviour
                 }
                 else
                 {
-                    if (playMode != 2)
+                    if (main_playmode != 2)
                     {
                             Dbg("unknown play mode","DoNext");
                             return;
@@ -359,9 +353,9 @@ public class DM_object : MonoBehaviour
     }
 
     public virtual int SetPlayNext ( int pinfo ){
-        var dummie = pinfo;
+        var next = pinfo;
         // Wraps to 0 from the last index; an index past the end also wraps to 0.
-        if ((pinfo < (mainLoop.Count - 1))){            dummie++;        }        else{            dummie = 0;        }        return dummie;    }    public virtual int SetPlayRand (){        return ((int)(UnityEngine.Random.Range(0,mainLoop.Count)));    }    public virtual void  PlayMainAgain (){
+        if ((pinfo < (mainLoop.Count - 1))){            next++;        }        else{            next = 0;        }        return next;    }    public virtual int SetPlayRand (){        return UnityEngine.Random.Range(0,mainLoop.Count);    }    public virtual void  PlayMainAgain (){
         interactive = false;
         // Resets animID to 0 before SetMainAudio reads it, so audio matches the first main
         // sequence.
@@ -435,21 +429,17 @@ public class DM_object : MonoBehaviour
         Dbg("resizing","ReSize");
         // size.x and size.y set position, while width and height set scale; each is applied
         // through a copy because transform vectors cannot be changed in place.
-        float varInX = intrLoop[0].size.x;
         Vector3 varPosX = transform.position;
-        varPosX.x = varInX;
+        varPosX.x = intrLoop[0].size.x;
         transform.position = varPosX;
-        float varInY = intrLoop[0].size.y;
         Vector3 varPosY = transform.position;
-        varPosY.y = varInY;
+        varPosY.y = intrLoop[0].size.y;
         transform.position = varPosY;
-        float varInW = intrLoop[0].size.width;
         Vector3 varScaleX = transform.localScale;
-        varScaleX.x = varInW;
+        varScaleX.x = intrLoop[0].size.width;
         transform.localScale = varScaleX;
-        float varInH = intrLoop[0].size.height;
         Vector3 varScaleY = transform.localScale;
-        varScaleY.y = varInH;
+        varScaleY.y = intrLoop[0].size.height;
         transform.localScale = varScaleY;
     }
 
@@ -516,15 +506,14 @@ public class DM_object : MonoBehaviour
 
     public virtual void  CheckHiddingStatus ( string w  ){
         if ((w == "start")){
-            hider hideMode = hideObject;
             // beforeAndAfter and before both hide at start; after hides only on later checks.
-            if (hideMode == hider.beforeAndAfter)
+            if (hideObject == hider.beforeAndAfter)
             {
                     DisableObject();
                 return;
             }
             
-            if (hideMode == hider.before)
+            if (hideObject == hider.before)
             {
                     DisableObject();
                 return;
@@ -533,14 +522,13 @@ public class DM_object : MonoBehaviour
             return;
         }
         
-        hider hideModeLater = hideObject;
-        if (hideModeLater == hider.beforeAndAfter)
+        if (hideObject == hider.beforeAndAfter)
         {
                 DisableObject();
             return;
         }
         
-        if (hideModeLater != hider.after)
+        if (hideObject != hider.after)
         {
                 return;
         }
@@ -559,7 +547,7 @@ public class DM_object : MonoBehaviour
     public virtual void  SetPlaneResolution ( Texture2D t  ){
         // Scale keeps the texture's aspect: a 200x100 texture gives aspect 2 and scale (0.2, 0.1,
         // 0.1).
-        float asp = GetAspectRatio(((int)t.width),((int)t.height));
+        float asp = GetAspectRatio(t.width,t.height);
         Vector3 size = new Vector3(((0.1f*asp)),0.1f,0.1f);
         aSize_x = size.x;
         aSize_y = size.y;
@@ -685,6 +673,6 @@ public class DM_object : MonoBehaviour
     }
 
     public virtual void  Dbg ( string s, string f  ){
-        if (debug){            Debug.Log(RuntimeServices.Coerce(String.Concat(String.Concat(String.Concat("<DM_object> ", f), " () > "), s), typeof(string)));        }    }    public virtual DM_pageManager GetPGM (){        return ((DM_pageManager)(transform.parent.gameObject.GetComponent(typeof(DM_pageManager))));    }    public virtual void  Main (){
+        if (debug){            Debug.Log(String.Concat(String.Concat(String.Concat("<DM_object> ", f), " () > "), s));        }    }    public virtual DM_pageManager GetPGM (){        return ((DM_pageManager)(transform.parent.gameObject.GetComponent(typeof(DM_pageManager))));    }    public virtual void  Main (){
     }
 }
