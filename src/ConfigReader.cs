@@ -14,8 +14,7 @@ public class ConfigReader {
 	public virtual string readString(string traziSta, string iz) {
 		// don't need to strip this string, but I've kept it here anyway,
 		// just in case.
-		string s = ReadRaw(traziSta, iz);
-		return s;
+		return ReadRaw(traziSta, iz);
 	}
 	public virtual int readInt(string traziSta, string iz) {
 		string instr = ReadRaw(traziSta, iz);
@@ -91,15 +90,11 @@ public class ConfigReader {
 		
  	public virtual string[] readArray(string traziSta, string iz, string delim) {
 		string instr = ReadRaw(traziSta, iz);
-		string[] tempstr;
-		tempstr = instr.Split(delim[0]);
-		return tempstr;
+		return instr.Split(delim[0]);
  		}
 	public virtual string[] readArray(string traziSta, string iz) {
 		string instr = ReadRaw(traziSta, iz);
-		string[] tempstr;
-		tempstr = instr.Split(","[0]);
-		return tempstr;
+		return instr.Split(","[0]);
  		}
 	 
 	/// <summary>
@@ -155,10 +150,9 @@ public class ConfigReader {
 				endTagIndex = cursor;
 			}
 		}
-		float res = endTagIndex-startTagIndex;
 		// If the tags are missing or out of order, the Substring arguments go out of range and
 		// throw.
-		return iz.Substring(startTagIndex+startTag, (int)res-startTag);
+		return iz.Substring(startTagIndex+startTag, endTagIndex-startTagIndex-startTag);
 	}
 	
 	public virtual void LogDebug(string msg) {
