@@ -42,10 +42,8 @@ public class overlaus : MonoBehaviour
 	{
 		// Negative depth draws this GUI above higher-depth GUI.
 		GUI.depth = (-20);
-		float v = this.aleph;
 		Color c = GUI.color;
-		Color color;
-		GUI.color = color = new Color(c.r, c.g, c.b, v);
+		GUI.color = new Color(c.r, c.g, c.b, this.aleph);
 		if (this.seen)
 		{
 			// The rectangle overshoots each screen edge by 10 pixels so no border shows; pos moves
@@ -83,11 +81,11 @@ public class overlaus : MonoBehaviour
 
 	public virtual IEnumerator RemoveBlack(float s)
 	{
-		float j_1 = 1;
-		while (j_1 > 0)
+		float j = 1;
+		while (j > 0)
 		{
-			j_1 -= (s * Time.deltaTime);
-			this.aleph = j_1;
+			j -= (s * Time.deltaTime);
+			this.aleph = j;
 			yield return null;
 		}
 		this.aleph = 0;
