@@ -29,20 +29,19 @@ public class Raycaster : MonoBehaviour
 	public virtual void DecideUsageMode()
 	{
 		// 0 is mouse, 1 is touch, 2 is both, matching the order in modes.
-		int num = this.mode;
-		if (num == 0)
+		if (this.mode == 0)
 		{
 			this.UseMethod = new AnimationCallback(this.mRaySend);
 		}
 		else
 		{
-			if (num == 1)
+			if (this.mode == 1)
 			{
 				this.UseMethod = new AnimationCallback(this.iRaySend);
 			}
 			else
 			{
-				if (num == 2)
+				if (this.mode == 2)
 				{
 					this.UseMethod = new AnimationCallback(this.uBoth);
 				}

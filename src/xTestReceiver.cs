@@ -24,16 +24,16 @@ public class xTestReceiver : MonoBehaviour
 
 	public virtual void ReceiveInt(int i)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("I have just received int <", (object)i), "> from your object"));
+		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("I have just received int <", i), "> from your object"));
 	}
 
 	public virtual void ReceiveFloat(float f)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("I have just received float <", (object)f), "> from your object"));
+		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("I have just received float <", f), "> from your object"));
 	}
 
 	public virtual void ReceiveID(int id)
 	{
-		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("I have just received message from your object ID=", (object)id));
+		Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("I have just received message from your object ID=", id));
 	}
 }
